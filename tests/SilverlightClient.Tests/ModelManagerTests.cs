@@ -123,6 +123,28 @@ namespace SilverlightClient.Tests
         }
 
         [Fact]
+        public void AnEarlierReplyHandlerDoesNotRunAgain()
+        {
+            ModelManager manager = new ModelManager();
+            MainViewModel viewModel = LoadUser(manager, "repeater");
+            UserContext forced = viewModel.UserContext.Clone();
+            forced.Email = "a@x";
+            manager.WriteForce(viewModel, "WRITE_USER", new object[] { forced }, true);
+            WaitForReply(viewModel);
+            Assert.Equal("a@x", viewModel.UserContext.Email);
+
+            UserContext saved = viewModel.UserContext.Clone();
+            saved.Email = "b@x";
+            manager.Write(viewModel, "WRITE_USER", new object[] { saved });
+            manager.WritePendingChanges();
+            WaitForReply(viewModel);
+            Assert.Equal("b@x", viewModel.UserContext.Email);
+            viewModel.UserContext = null;
+            manager.Load(viewModel, "LOAD_USER", new object[] { "repeater", "Password" });
+            Assert.Equal("b@x", viewModel.UserContext.Email);
+        }
+
+        [Fact]
         public void FailedLoginResultThrows()
         {
             LoginClient client = new LoginClient();

@@ -79,8 +79,10 @@ namespace SilverlightClient.Core
             string password = parameters.GetValue(1) as string;
 
             // Service call
-            loginServiceClient.UserLoginCompleted += (sender, e) =>
+            EventHandler<UserLoginCompletedEventArgs> handler = null;
+            handler = (sender, e) =>
             {
+                loginServiceClient.UserLoginCompleted -= handler;
                 // e.Result rethrows a failed or cancelled call. In that case the cache and view
                 // model are not updated and WaitingModel stays true.
                 UserContext context = e.Result;
@@ -88,6 +90,7 @@ namespace SilverlightClient.Core
                 viewModelContext.WriteProperty("UserContext", context, typeof(UserContext));
                 viewModelContext.WaitingModel = false;
             };
+            loginServiceClient.UserLoginCompleted += handler;
             loginServiceClient.UserLoginAsync(username, password);
         }
 
@@ -126,8 +129,10 @@ namespace SilverlightClient.Core
             viewModelContext.WaitingModel = true;
 
             // Service call
-            loginServiceClient.WriteUserCompleted += (sender, e) =>
+            EventHandler<System.ComponentModel.AsyncCompletedEventArgs> handler = null;
+            handler = (sender, e) =>
             {
+                loginServiceClient.WriteUserCompleted -= handler;
                 // With updateProperty false, the reply leaves the cache and view model as they
                 // were.
                 if (updateProperty)
@@ -137,6 +142,7 @@ namespace SilverlightClient.Core
                 }
                 viewModelContext.WaitingModel = false;
             };
+            loginServiceClient.WriteUserCompleted += handler;
             loginServiceClient.WriteUserAsync(uc);
         }
 
