@@ -61,9 +61,7 @@ namespace SilverlightClient.Tests
         [Fact]
         public void LoadUserLogsInThenRestoresFromCacheAfterReset()
         {
-            MainViewModel viewModel = new MainViewModel();
-            ModelManager.Instance.Load(viewModel, "LOAD_USER", new object[] { "Username", "Password" });
-            WaitForReply(viewModel);
+            MainViewModel viewModel = LoadUser(ModelManager.Instance, "Username");
             UserContext loaded = viewModel.UserContext;
             Assert.Equal("Username", loaded.Username);
             Assert.Equal("User", loaded.Role);
