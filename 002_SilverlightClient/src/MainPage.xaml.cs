@@ -39,8 +39,9 @@ namespace SilverlightClient
         }
         private void SaveUser(object sender, RoutedEventArgs e)
         {
-            // A user must be loaded first. The new e-mail is set on the result of Clone, not on
-            // viewModel.UserContext itself.
+            // With no user loaded, the click does nothing. The new e-mail is set on the result of
+            // Clone, not on viewModel.UserContext itself.
+            if (viewModel.UserContext == null) return;
             UserContext userContext = viewModel.UserContext.Clone();
             userContext.Email = txtEmail.Text;
             ModelManager.Instance.Write(viewModel, "WRITE_USER", new object[] { userContext });
@@ -52,6 +53,7 @@ namespace SilverlightClient
 
         private void ForceWrite(object sender, RoutedEventArgs e)
         {
+            if (viewModel.UserContext == null) return;
             UserContext userContext = viewModel.UserContext.Clone();
             userContext.Email = txtEmail.Text;
             // With true, the cache and view model take the new value only after the service

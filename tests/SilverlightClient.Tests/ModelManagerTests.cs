@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
@@ -37,6 +38,24 @@ namespace SilverlightClient.Tests
     /// </summary>
     public class ModelManagerTests : IClassFixture<LoginServiceFixture>
     {
+        /// <summary>
+        /// Stands in for the page's dispatcher: replies run on the thread pool, and what a reply
+        /// handler throws is kept, as App's UnhandledException handler reports it to the page.
+        /// </summary>
+        private class PageContext : SynchronizationContext
+        {
+            public readonly BlockingCollection<Exception> Errors = new BlockingCollection<Exception>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    try { d(state); }
+                    catch (Exception e) { Errors.Add(e); }
+                });
+            }
+        }
+
         private static void WaitForReply(BaseViewModel viewModel)
         {
             Assert.True(SpinWait.SpinUntil(() => !viewModel.WaitingModel, 10000), "no reply from the login service");
@@ -72,6 +91,20 @@ namespace SilverlightClient.Tests
         }
 
         [Fact]
+        public void LoadsInFlightTogetherEachTakeTheirOwnReply()
+        {
+            ModelManager manager = new ModelManager();
+            MainViewModel first = new MainViewModel();
+            MainViewModel second = new MainViewModel();
+            manager.Load(first, "LOAD_USER", new object[] { "first", "Password" });
+            manager.Load(second, "LOAD_USER", new object[] { "second", "Password" });
+            WaitForReply(first);
+            WaitForReply(second);
+            Assert.Equal("first", first.UserContext.Username);
+            Assert.Equal("second", second.UserContext.Username);
+        }
+
+        [Fact]
         public void SaveUserWritesAtOnceAndSendsOnlyOnSaveChanges()
         {
             ModelManager manager = new ModelManager();
@@ -104,6 +137,31 @@ namespace SilverlightClient.Tests
             Assert.Same(before, viewModel.UserContext);
             WaitForReply(viewModel);
             Assert.Equal("forced@x", viewModel.UserContext.Email);
+        }
+
+        [Fact]
+        public void ARefusedForceWriteIsReportedAndLeavesTheEarlierReply()
+        {
+            ModelManager manager = new ModelManager();
+            MainViewModel viewModel = LoadUser(manager, "refused");
+            UserContext accepted = viewModel.UserContext.Clone();
+            accepted.Email = "accepted@x";
+            // The service refuses a user with no username.
+            UserContext refused = new UserContext { Email = "refused@x" };
+
+            PageContext page = new PageContext();
+            SynchronizationContext.SetSynchronizationContext(page);
+            manager.WriteForce(viewModel, "WRITE_USER", new object[] { accepted }, true);
+            manager.WriteForce(viewModel, "WRITE_USER", new object[] { refused }, true);
+            SynchronizationContext.SetSynchronizationContext(null);
+
+            Exception error;
+            Assert.True(page.Errors.TryTake(out error, 10000), "the refused write was not reported");
+            Assert.IsType<FaultException>(error);
+            Assert.True(SpinWait.SpinUntil(() => viewModel.UserContext == accepted, 10000), "the accepted write did not apply");
+            viewModel.UserContext = null;
+            manager.Load(viewModel, "LOAD_USER", new object[] { "refused", "Password" });
+            Assert.Same(accepted, viewModel.UserContext);
         }
 
         [Fact]

@@ -82,6 +82,9 @@ namespace SilverlightClient.Core
             EventHandler<UserLoginCompletedEventArgs> handler = null;
             handler = (sender, e) =>
             {
+                // Each call carries its own handler as its state, so a reply runs only the handler
+                // of the call that sent it.
+                if (e.UserState != (object)handler) return;
                 loginServiceClient.UserLoginCompleted -= handler;
                 // e.Result rethrows a failed or cancelled call. In that case the cache and view
                 // model are not updated and WaitingModel stays true.
@@ -91,7 +94,7 @@ namespace SilverlightClient.Core
                 viewModelContext.WaitingModel = false;
             };
             loginServiceClient.UserLoginCompleted += handler;
-            loginServiceClient.UserLoginAsync(username, password);
+            loginServiceClient.UserLoginAsync(username, password, handler);
         }
 
         private Queue<Operation> writeOperationsQueue;
@@ -132,7 +135,11 @@ namespace SilverlightClient.Core
             EventHandler<System.ComponentModel.AsyncCompletedEventArgs> handler = null;
             handler = (sender, e) =>
             {
+                if (e.UserState != (object)handler) return;
                 loginServiceClient.WriteUserCompleted -= handler;
+                // A failed call is rethrown, as UserLogin's e.Result does: the cache and view
+                // model are not updated and WaitingModel stays true.
+                if (e.Error != null) throw e.Error;
                 // With updateProperty false, the reply leaves the cache and view model as they
                 // were.
                 if (updateProperty)
@@ -143,7 +150,7 @@ namespace SilverlightClient.Core
                 viewModelContext.WaitingModel = false;
             };
             loginServiceClient.WriteUserCompleted += handler;
-            loginServiceClient.WriteUserAsync(uc);
+            loginServiceClient.WriteUserAsync(uc, handler);
         }
 
         public void WritePendingChanges()

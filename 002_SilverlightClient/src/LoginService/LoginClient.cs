@@ -69,6 +69,10 @@ namespace SilverlightClient.LoginService {
         }
         
         public void UserLoginAsync(string username, string password) {
+            this.UserLoginAsync(username, password, null);
+        }
+        
+        public void UserLoginAsync(string username, string password, object userState) {
             if ((this.onBeginUserLoginDelegate == null)) {
                 this.onBeginUserLoginDelegate = new BeginOperationDelegate(this.OnBeginUserLogin);
             }
@@ -80,7 +84,7 @@ namespace SilverlightClient.LoginService {
             }
             base.InvokeAsync(this.onBeginUserLoginDelegate, new object[] {
                         username,
-                        password}, this.onEndUserLoginDelegate, this.onUserLoginCompletedDelegate, null);
+                        password}, this.onEndUserLoginDelegate, this.onUserLoginCompletedDelegate, userState);
         }
         
         System.IAsyncResult SilverlightClient.LoginService.ILogin.BeginWriteUser(PortableLibrary.UserContext userContext, System.AsyncCallback callback, object asyncState) {
@@ -109,6 +113,10 @@ namespace SilverlightClient.LoginService {
         }
         
         public void WriteUserAsync(PortableLibrary.UserContext userContext) {
+            this.WriteUserAsync(userContext, null);
+        }
+        
+        public void WriteUserAsync(PortableLibrary.UserContext userContext, object userState) {
             if ((this.onBeginWriteUserDelegate == null)) {
                 this.onBeginWriteUserDelegate = new BeginOperationDelegate(this.OnBeginWriteUser);
             }
@@ -119,7 +127,7 @@ namespace SilverlightClient.LoginService {
                 this.onWriteUserCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnWriteUserCompleted);
             }
             base.InvokeAsync(this.onBeginWriteUserDelegate, new object[] {
-                        userContext}, this.onEndWriteUserDelegate, this.onWriteUserCompletedDelegate, null);
+                        userContext}, this.onEndWriteUserDelegate, this.onWriteUserCompletedDelegate, userState);
         }
         
         private static System.ServiceModel.Channels.Binding GetDefaultBinding() {
