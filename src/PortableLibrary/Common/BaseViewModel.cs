@@ -13,28 +13,28 @@ namespace PortableLibrary.Common
             add
             {
                 PropertyChangedEventHandler handler = PropertyChangedHandler;
-                PropertyChangedEventHandler newHandler;
+                PropertyChangedEventHandler expected;
                 do
                 {
-                    newHandler = handler;
-                    PropertyChangedEventHandler handler2 = (PropertyChangedEventHandler)Delegate.Combine(newHandler, value);
+                    expected = handler;
+                    PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Combine(expected, value);
                     // Swaps in the combined list only if no other thread changed the field since
                     // it was read, otherwise retries, so concurrent subscriptions are never lost.
-                    handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedHandler, handler2, newHandler);
-                } while (handler != newHandler);
+                    handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedHandler, combined, expected);
+                } while (handler != expected);
             }
             remove
             {
                 PropertyChangedEventHandler handler = PropertyChangedHandler;
-                PropertyChangedEventHandler newHandler;
+                PropertyChangedEventHandler expected;
                 do
                 {
-                    newHandler = handler;
-                    PropertyChangedEventHandler handler2 = (PropertyChangedEventHandler)Delegate.Remove(newHandler, value);
+                    expected = handler;
+                    PropertyChangedEventHandler remaining = (PropertyChangedEventHandler)Delegate.Remove(expected, value);
                     // Same retry loop; removing a handler that was never added leaves the list
                     // unchanged.
-                    handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedHandler, handler2, newHandler);
-                } while (handler != newHandler);
+                    handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedHandler, remaining, expected);
+                } while (handler != expected);
             }
         }
 
