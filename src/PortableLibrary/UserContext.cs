@@ -62,13 +62,12 @@ namespace PortableLibrary
         /// </summary>
         public UserContext Clone()
         {
-            UserContext context = new UserContext
+            return new UserContext
             {
                 Username = this.Username, 
                 Email = this.Email,
                 Role = this.Role
             };
-            return context;
         }
     }
 }

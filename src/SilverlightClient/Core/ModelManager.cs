@@ -111,8 +111,7 @@ namespace SilverlightClient.Core
                 cache.WriteProperty("UserContext", uc, typeof(UserContext));
                 viewModelContext.WriteProperty("UserContext", uc, typeof(UserContext));
 
-                Action<BaseViewModel, Array, bool> action = WriteUserContext;
-                writeOperationsQueue.Enqueue(new Operation(operation, "Write User", viewModelContext, action, parameters, updateProperty));
+                writeOperationsQueue.Enqueue(new Operation(operation, "Write User", viewModelContext, WriteUserContext, parameters, updateProperty));
             }
         }
         public void WriteForce(BaseViewModel viewModelContext, string operation, Array parameters, bool updateProperty)
